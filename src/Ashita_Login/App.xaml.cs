@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace Ashita_Login
+{
+    public partial class App : Application
+    {
+    }
+
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace PritaRel
+{
+    public partial class App : Application
+    {
+    }
+}
