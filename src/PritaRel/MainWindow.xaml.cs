@@ -25,7 +25,7 @@ namespace PritaRel;
 
     private void LoadAccounts()
     {
-        string filePath = "accounts.json";
+        string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.json");
         if (File.Exists(filePath))
         {
             string json = File.ReadAllText(filePath);
@@ -86,7 +86,7 @@ namespace PritaRel;
             // Define the new ProcessStartInfo
             var startInfo = new ProcessStartInfo
             {
-                FileName = @"c:\CylaDex\Ashita4\ashita-cli.exe",  // Path to Ashita CLI executable
+                FileName = Path.Combine(path, @"Ashita4\ashita-cli.exe"),  // Path to Ashita CLI executable
                 Arguments = @$"sellenex.ini",  // Arguments to pass to Ashita CLI
                 WorkingDirectory = path + "\\Ashita4",  
                 UseShellExecute = true,  // Must be true to run as administrator
@@ -120,9 +120,10 @@ namespace PritaRel;
                 return;
             }
 
-            UpdateDalamudIni(accountUsername, accountPassword);
-
-            RunAshitaCli();
+            if (UpdateDalamudIni(accountUsername, accountPassword))
+            {
+                RunAshitaCli();
+            }
         }
         else
         {
@@ -141,7 +142,7 @@ namespace PritaRel;
         // Go only one folder up
         var parentDirectory = Directory.GetParent(currentDirectory)?.Parent;
 
-        string path = Path.Combine("c:\\CylaDex\\Ashita4\\bootloader\\pol.exe");
+        string path = Path.Combine(parentDirectory!.FullName, @"Ashita4\bootloader\pol.exe");
 
         try
         {
@@ -162,7 +163,7 @@ namespace PritaRel;
         }
     }
 
-    private void UpdateDalamudIni(string username, string password)
+    private bool UpdateDalamudIni(string username, string password)
     {
         try
         {
@@ -175,7 +176,7 @@ namespace PritaRel;
             if (!File.Exists(sellenexIniPath))
             {
                 MessageBox.Show($"The file {sellenexIniPath} does not exist.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                return;
+                return false;
             }
 
             // Read sellenex.ini
@@ -193,21 +194,23 @@ namespace PritaRel;
 
             // Save the modified file
             File.WriteAllLines(sellenexIniPath, lines);
+            return true;
         }
         catch (Exception ex)
         {
             MessageBox.Show($"Error updating sellenex.ini: {ex.Message}", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            return false;
         }
     }
 
     private void SaveAccounts()
     {
-        string filePath = "accounts.json";
+        string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.json");
         string json = JsonSerializer.Serialize(Accounts.ToList());
         File.WriteAllText(filePath, json);
     }
 
-    private void OpenSecondProgramButton_Click(object sender, RoutedEventArgs e)
+    private async void OpenSecondProgramButton_Click(object sender, RoutedEventArgs e)
     {
         var parentDirectory = Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory);
         var programPath = $"{parentDirectory}\\AshitaSettings.exe";
@@ -227,7 +230,7 @@ namespace PritaRel;
             };
 
             settingsProcess.Start();
-            settingsProcess.WaitForExit();  // Wait for the settings window to close
+            await settingsProcess.WaitForExitAsync();  // Wait for the settings window to close
 
             IsEnabled = true;  // Re-enable the launcher after the settings window is closed
 
