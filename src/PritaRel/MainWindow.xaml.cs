@@ -120,7 +120,7 @@ namespace PritaRel;
                 return;
             }
 
-            if (UpdateDalamudIni(accountUsername, accountPassword))
+            if (UpdateSellenexIni(accountUsername, accountPassword))
             {
                 RunAshitaCli();
             }
@@ -163,7 +163,7 @@ namespace PritaRel;
         }
     }
 
-    private bool UpdateDalamudIni(string username, string password)
+    private bool UpdateSellenexIni(string username, string password)
     {
         try
         {
