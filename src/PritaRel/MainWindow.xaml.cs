@@ -78,7 +78,7 @@ namespace PritaRel;
         // Go only one folder up
         var parentDirectory = Directory.GetParent(currentDirectory)?.Parent;
 
-        string path = Path.Combine(parentDirectory!.FullName);
+        string path = parentDirectory!.FullName;
 
 
         try
@@ -87,7 +87,7 @@ namespace PritaRel;
             var startInfo = new ProcessStartInfo
             {
                 FileName = Path.Combine(path, @"Ashita4\ashita-cli.exe"),  // Path to Ashita CLI executable
-                Arguments = @$"sellenex.ini",  // Arguments to pass to Ashita CLI
+                Arguments = "sellenex.ini",  // Arguments to pass to Ashita CLI
                 WorkingDirectory = path + "\\Ashita4",  
                 UseShellExecute = true,  // Must be true to run as administrator
                 Verb = "runas"  // Triggers the UAC prompt to run as administrator
@@ -150,7 +150,7 @@ namespace PritaRel;
             var startInfo = new ProcessStartInfo
             {
                 FileName = path,  // Path to the bootloader executable
-                Arguments = @$"--server login.gameserver.example",  // Arguments to pass to the bootloader
+                Arguments = "--server login.gameserver.example",  // Arguments to pass to the bootloader
                 UseShellExecute = true
             };
 
